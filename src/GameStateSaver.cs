@@ -163,7 +163,7 @@ public class GameStateSaver
 
         // Reset the achievements
         SaveAndLoad.ResetAchievementData(ref SaveAndLoad.achievementDataEncrypt);
-        SaveAndLoad.SaveEncrypted<AchievementData>(ref AchievementData.current, "achievementDataEncrypt.gd");
+        SaveAndLoad.SaveEncrypted<AchievementData>(ref SaveAndLoad.achievementDataEncrypt, "achievementDataEncrypt.gd");
 
         // Reset Game Data
         ZPlayerPrefs.SetInt("HighHard3", 0);

@@ -30,6 +30,9 @@ public class InitializationManager : MonoBehaviour
 
     private void InitializeGameInCorrectOrder()
     {
+        languageController.ChangeLanguage(LANGUAGE.ENGLISH);
+        googleController.SignIn();
+        gameController.Initialize();
         IsInitialized = true;
     }
 }

@@ -26,7 +26,7 @@ public class InvalidCommand : MonoBehaviour {
     {
         // A message arriving while one is showing restarts the 1.97-second countdown.
         gameObject.SetActive(false);
-        languageController.GetText(message, GetComponentInChildren<Text>());
+        languageController.GetText(message, GetComponentInChildren<Text>(true));
         gameObject.SetActive(true);
         _turnOffAfterDelay = true;
         _turnOffAfterDelayStartTime = Time.time;

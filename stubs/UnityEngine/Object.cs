@@ -11,7 +11,9 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
-        public string name;
+        private string _name;
+
+        public virtual string name { get { return _name; } set { _name = value; } }
 
         // A destroyed object compares equal to null, as in the engine.
         public static bool operator ==(Object a, Object b)
@@ -289,6 +291,7 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
+        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }

@@ -1,0 +1,6 @@
+public enum GAME_MODE_CARD_STATE
+{
+    LOCKED,
+    UNLOCKED,
+    SELECTED
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The languages that LanguageController loads from the "languages" resource.
+/// </summary>
+public enum LANGUAGE
+{
+    ENGLISH,
+    JAPANESE,
+    KOREAN
+}
