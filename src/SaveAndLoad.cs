@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Cryptography;
 using UnityEngine;
@@ -20,13 +19,6 @@ public static class SaveAndLoad
 
     // 32 bytes, so AES-256.
     private const string EncryptionKey = "c0l0urBl0ck5-5ave-Key-2f9A61e7Qx";
-
-    // BinaryFormatter reads this switch from the running app's settings, which a library's project
-    // file can't set; OnlyTypeBinder keeps loading to the record's own type.
-    static SaveAndLoad()
-    {
-        AppContext.SetSwitch("System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true);
-    }
 
     /// <summary>
     /// Leaves data as it is when the file doesn't exist. A file that can't be decrypted or
@@ -48,9 +40,7 @@ public static class SaveAndLoad
             aes.IV = iv;
             using (CryptoStream crypto = new CryptoStream(file, aes.CreateDecryptor(), CryptoStreamMode.Read))
             {
-                BinaryFormatter formatter = new BinaryFormatter();
-                formatter.Binder = new OnlyTypeBinder(typeof(T));
-                data = (T)formatter.Deserialize(crypto);
+                data = (T)new BinaryFormatter().Deserialize(crypto);
             }
         }
     }
@@ -85,25 +75,5 @@ public static class SaveAndLoad
         Aes aes = Aes.Create();
         aes.Key = System.Text.Encoding.ASCII.GetBytes(EncryptionKey);
         return aes;
-    }
-
-    // Refuses every type in the stream except the record's own (its arrays of ints need no binding).
-    private class OnlyTypeBinder : SerializationBinder
-    {
-        private readonly Type _allowed;
-
-        public OnlyTypeBinder(Type allowed)
-        {
-            _allowed = allowed;
-        }
-
-        public override Type BindToType(string assemblyName, string typeName)
-        {
-            if (typeName == _allowed.FullName)
-            {
-                return _allowed;
-            }
-            throw new SerializationException("Unexpected type in save file: " + typeName);
-        }
     }
 }

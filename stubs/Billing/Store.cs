@@ -19,10 +19,17 @@ namespace Billing
             return false;
         }
 
-        /// <summary>For tests only; the product stays owned for the rest of the process.</summary>
-        public static void MarkOwnedForTest(string productId)
+        /// <summary>For tests only.</summary>
+        public static void MarkOwnedForTest(string productId, bool owned)
         {
-            _ownedForTest.Add(productId);
+            if (owned)
+            {
+                _ownedForTest.Add(productId);
+            }
+            else
+            {
+                _ownedForTest.Remove(productId);
+            }
         }
     }
 }
