@@ -397,7 +397,7 @@ public class LanguageController : MonoBehaviour
 
         // Windows
         windowResume.text = GetText("windowResume");
-        guiScore.font = currentLanguageFont;
+        windowResume.font = currentLanguageFont;
         windowReset.text = GetText("windowReset");
         windowReset.font = currentLanguageFont;
         windowQuit.text = GetText("windowQuit");
