@@ -376,7 +376,9 @@ public class GameScene
                 string cell = x.ToString() + y;
                 GameObject trigger = Obj("Tutorial.trigger" + cell, p1);
                 trigger.AddComponent<BoxCollider>().size = new Vector3(60, 60, 1);
-                GameObject block = Obj("Tutorial.block" + cell, trigger.transform);
+                // Inactive in the scene, so that TutorialScript's Awake switching it on wakes its
+                // InstantiateImageMaterial before the tutorial colours it.
+                GameObject block = Obj("Tutorial.block" + cell, trigger.transform, false);
                 Image image = block.AddComponent<Image>();
                 block.AddComponent<Animator>();
                 block.AddComponent<InstantiateImageMaterial>();
@@ -385,6 +387,12 @@ public class GameScene
                 Set(t, "num" + cell, Label("Tutorial.num" + cell, block.transform));
                 Set(t, "level" + cell, Label("Tutorial.level" + cell, block.transform));
             }
+        }
+        foreach (string part in new[] { "blockSelector", "blockSeeker" })
+        {
+            Image image = Obj("Tutorial." + part, p1, false).AddComponent<Image>();
+            image.gameObject.AddComponent<InstantiateImageMaterial>();
+            Set(t, part, image);
         }
         t.successInfoImage = Obj("Tutorial.successInfo", p1).AddComponent<Image>();
         Label("Tutorial.successInfoText", t.successInfoImage.transform);
@@ -467,7 +475,9 @@ public class GameScene
         lc.highscoresPlayer = sl.focusButtons[0].GetComponentInChildren<Text>(true);
         lc.highscoresTop = sl.focusButtons[1].GetComponentInChildren<Text>(true);
         lc.highscoresMode = Label("Highscores.modeLabel", boards);
+        // No code writes the warning; its words are the scene's own, as set in the Inspector.
         sl.warningText = Label("Highscores.warning", boards);
+        sl.warningText.text = "Sign in to see the leaderboards.";
         sl.panelFriends = Obj("Highscores.friends", boards);
         sl.contentPanelFriends = Obj("Highscores.friendsContent", sl.panelFriends.transform);
         sl.panelGlobal = Obj("Highscores.global", boards);

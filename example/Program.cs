@@ -1,6 +1,7 @@
 // The start: plays the engine's part and no more. It builds the scene, runs frames until the start
 // has settled, then reads `tap NAME` and `wait SECONDS` lines from standard input and prints what
-// the screen shows after each. With the argument `adtest` it builds the ad test scene instead.
+// the screen shows after each; the end of the input closes the application. With the argument
+// `adtest` it builds the ad test scene instead.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -42,6 +43,7 @@ public static class Program
             }
             Console.Write(scene.Screen());
         }
+        Host.Quit();
         return 0;
     }
 }

@@ -92,6 +92,17 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
+    /// The running game is saved when the application closes, to be continued at the next start.
+    /// </summary>
+    void OnApplicationQuit()
+    {
+        if (GStateData.current != null)
+        {
+            SaveGameState(false);
+        }
+    }
+
+    /// <summary>
     /// The account level is the highest block level reached in any mode.
     /// </summary>
     public void ShowGameModePanel(bool tourMode)

@@ -18,7 +18,7 @@ namespace UnityEngine
         {
             Time.frameCount++;
             Time.deltaTime = FrameStep;
-            Time.time += FrameStep;
+            Time.time = Time.frameCount * FrameStep;
             Input.NextFrame();
             behaviours.RemoveAll(b => b.destroyed);
             foreach (MonoBehaviour b in behaviours.ToArray())
@@ -84,6 +84,15 @@ namespace UnityEngine
                 if (button == null || !button.isActiveAndEnabled) continue;
                 if (button.interactable) button.onClick.Invoke();
                 break;
+            }
+        }
+
+        /// <summary>The application closes: every behaviour gets OnApplicationQuit.</summary>
+        public static void Quit()
+        {
+            foreach (MonoBehaviour b in behaviours.ToArray())
+            {
+                if (!b.destroyed) b.Send("OnApplicationQuit");
             }
         }
 

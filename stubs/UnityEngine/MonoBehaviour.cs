@@ -65,7 +65,7 @@ namespace UnityEngine
                     if (!waitingFor.done) return;
                     waitingFor = null;
                 }
-                if (Time.frameCount < resumeFrame || Time.time < resumeTime) return;
+                if (Time.frameCount < resumeFrame || Time.time < resumeTime - 0.0001f) return;
                 IEnumerator top = stack.Peek();
                 if (!top.MoveNext())
                 {

@@ -220,9 +220,10 @@ namespace UnityEngine
             if (destroyed) return;
             if (activeInHierarchy) Deactivated();
             foreach (Transform child in transform.children.ToArray()) child.gameObject.DestroyNow();
+            // Marked first, so that leaving an inactive parent does not wake the object up again.
+            destroyed = true;
             transform.SetParent(null);
             foreach (Component c in components) c.destroyed = true;
-            destroyed = true;
             all.Remove(this);
         }
 
