@@ -36,8 +36,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class WaitForEndOfFrame : YieldInstruction { }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -168,7 +166,5 @@ namespace UnityEngine
                 if (c.done) coroutines.Remove(c);
             }
         }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -43,18 +43,9 @@ namespace UnityEngine
             return (T)original.Clone();
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            T copy = Instantiate(original);
-            GameObject go = copy as GameObject ?? (copy as Component)?.gameObject;
-            if (go != null) go.transform.SetParent(parent, false);
-            return copy;
-        }
-
         internal virtual Object Clone()
         {
-            Object copy = (Object)MemberwiseClone();
-            return copy;
+            return (Object)MemberwiseClone();
         }
 
         public static void Destroy(Object obj)
@@ -65,18 +56,11 @@ namespace UnityEngine
             else obj.destroyed = true;
         }
 
-        public static void DestroyImmediate(Object obj) { Destroy(obj); }
-
         /// <summary>Active components of that type, in the order their objects were made.</summary>
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return GameObject.all.Where(g => g.activeInHierarchy)
                 .SelectMany(g => g.components).OfType<T>().ToArray();
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return FindObjectsOfType<T>().FirstOrDefault();
         }
     }
 
@@ -89,16 +73,13 @@ namespace UnityEngine
 
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object") { }
-
-        public GameObject(string name, params Type[] componentTypes)
+        public GameObject(string name)
         {
             this.name = name;
             transform = new RectTransform();
             transform.gameObject = this;
             components.Add(transform);
             all.Add(this);
-            foreach (Type t in componentTypes) AddComponent(t);
         }
 
         public GameObject gameObject { get { return this; } }
@@ -351,9 +332,6 @@ namespace UnityEngine
             set { localRotation = value; }
         }
 
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
-        public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
 
         public void SetAsFirstSibling()
         {

@@ -16,7 +16,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
         public Rect rect = new Rect(0, 0, 1, 1);
         private float? _aspect;
 
@@ -137,7 +136,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         private Material _material;
         public Material sharedMaterial = new Material((Shader)null) { name = "Sprites-Default" };
 
@@ -196,7 +194,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
         public readonly List<string> playedClips = new List<string>();
 
         public void PlayOneShot(AudioClip audioClip)
@@ -204,7 +201,5 @@ namespace UnityEngine
             playedClips.Add(audioClip.name);
             Console.Error.WriteLine("Audio: " + audioClip.name);
         }
-
-        public void Play() { PlayOneShot(clip); }
     }
 }

@@ -126,9 +126,6 @@ namespace UnityEngine
             File.WriteAllLines(FilePath, Values.Select(p => p.Key + "\t" + p.Value));
         }
 
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
 
         public static void SetInt(string key, int value) { Set(key, value.ToString()); }
         public static int GetInt(string key) { return GetInt(key, 0); }
@@ -161,8 +158,6 @@ namespace UnityEngine
             string file = Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault();
             return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
         }
-
-        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -16,8 +16,6 @@ namespace UnityEngine.Events
         /// <summary>Drops one matching registration per call.</summary>
         public void RemoveListener(UnityAction call) { _listeners.Remove(call); }
 
-        public void RemoveAllListeners() { _listeners.Clear(); }
-
         public void Invoke()
         {
             foreach (UnityAction call in _listeners.ToArray()) call();
