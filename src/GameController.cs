@@ -60,7 +60,7 @@ public class GameController : MonoBehaviour
         adPanelController.Initialize(languageController);
         adPanelController.gameObject.SetActive(false);
         tutorialScript.tutorialPanel.SetActive(false);
-        loadingPanelController.SetNewPercentLoaded(1f, "loadingAds");
+        loadingPanelController.SetNewPercentLoaded(0.9f, "loadingAds");
 
         loadingPanelController.SetNewPercentLoaded(1f, "loadingComplete");
         loadingPanelController.FadeOut();
