@@ -197,8 +197,7 @@ public class GameScene
         gc.gameModeManager = gm;
 
         Transform gearMenuItems = gearMenu.transform;
-        Btn("GearMenu.gameMode", gearMenuItems, () => gc.ShowGameModePanel(false));
-        lc.buttonStart = gearMenuItems.Find("GearMenu.gameMode").GetComponentInChildren<Text>(true);
+        lc.buttonStart = Btn("GearMenu.gameMode", gearMenuItems, () => gc.ShowGameModePanel(false)).GetComponentInChildren<Text>(true);
 
         // Help panel
         GameObject help = Obj("HelpPanel", r, false);
@@ -237,17 +236,12 @@ public class GameScene
         e.languageManager = lc.gameObject;
         e.facebookManager = s.facebookController.gameObject;
         string[] pages = { "facebook", "restore", "language", "support", "website", "credits" };
+        string[] pageLabels = { "buttonFacebookLogin", "buttonRestore", "buttonLanguage", "buttonSupport", "buttonWebsite", "buttonCredits" };
         for (int i = 0; i < pages.Length; i++)
         {
             int option = i;
-            Btn("GearMenu." + pages[i], gearMenuItems, () => e.ShowPanel(option));
+            Set(lc, pageLabels[i], Btn("GearMenu." + pages[i], gearMenuItems, () => e.ShowPanel(option)).GetComponentInChildren<Text>(true));
         }
-        lc.buttonFacebookLogin = gearMenuItems.Find("GearMenu.facebook").GetComponentInChildren<Text>(true);
-        lc.buttonRestore = gearMenuItems.Find("GearMenu.restore").GetComponentInChildren<Text>(true);
-        lc.buttonLanguage = gearMenuItems.Find("GearMenu.language").GetComponentInChildren<Text>(true);
-        lc.buttonSupport = gearMenuItems.Find("GearMenu.support").GetComponentInChildren<Text>(true);
-        lc.buttonWebsite = gearMenuItems.Find("GearMenu.website").GetComponentInChildren<Text>(true);
-        lc.buttonCredits = gearMenuItems.Find("GearMenu.credits").GetComponentInChildren<Text>(true);
 
         // Sharing
         GameObject share = Obj("GearMenu.share", gearMenuItems);

@@ -18,7 +18,6 @@ namespace UnityEngine
         {
             Time.frameCount++;
             Time.deltaTime = FrameStep;
-            Time.time = Time.frameCount * FrameStep;
             Input.NextFrame();
             behaviours.RemoveAll(b => b.destroyed);
             foreach (MonoBehaviour b in behaviours.ToArray())
@@ -101,7 +100,6 @@ namespace UnityEngine
         {
             foreach (GameObject go in GameObject.all.ToArray()) go.DestroyNow();
             behaviours.Clear();
-            Time.time = 0;
             Time.deltaTime = 0;
             Time.frameCount = 0;
             Input.Release(Vector3.zero);

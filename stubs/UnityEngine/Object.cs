@@ -347,11 +347,6 @@ namespace UnityEngine
             parentTransform.children.Add(this);
         }
 
-        public Transform Find(string childName)
-        {
-            return children.FirstOrDefault(c => c.gameObject.name == childName);
-        }
-
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         internal virtual void CopyFrom(Transform other)

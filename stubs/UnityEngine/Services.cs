@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time { get; internal set; }
+        public static float time { get { return frameCount * Host.FrameStep; } }
         public static float deltaTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; internal set; }
@@ -128,17 +128,15 @@ namespace UnityEngine
 
 
         public static void SetInt(string key, int value) { Set(key, value.ToString()); }
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue)
+        public static int GetInt(string key)
         {
-            return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue;
+            return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : 0;
         }
 
         public static void SetString(string key, string value) { Set(key, value.Replace("\n", " ")); }
-        public static string GetString(string key) { return GetString(key, string.Empty); }
-        public static string GetString(string key, string defaultValue)
+        public static string GetString(string key)
         {
-            return Values.TryGetValue(key, out string v) ? v : defaultValue;
+            return Values.TryGetValue(key, out string v) ? v : string.Empty;
         }
     }
 
