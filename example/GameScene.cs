@@ -150,6 +150,8 @@ public class GameScene
         tour.nextButton = Btn("Tour.next", tourObject.transform, tour.AdvanceState);
         tour.endButton = Btn("Tour.end", tourObject.transform, tour.AdvanceState);
         Fill(tour);
+        tour.arrow01.gameObject.AddComponent<TourArrow1OffsetScript>();
+        tour.arrow02.gameObject.AddComponent<TourArrow2OffsetScript>();
         lc.tourMessage01 = tour.message01;
         lc.tourMessage02 = tour.message02;
         lc.tourButton01 = tour.nextButton.GetComponentInChildren<Text>(true);

@@ -65,6 +65,9 @@ public class GameController : MonoBehaviour
         loadingPanelController.SetNewPercentLoaded(1f, "loadingComplete");
         loadingPanelController.FadeOut();
 
+        // The mode panel opens with this game's card selected, as the game already running.
+        ContinueGame(numBlockType);
+
         if (ZPlayerPrefs.GetInt("TourSeen") == 0)
         {
             tourScript.StartTour();

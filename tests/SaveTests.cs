@@ -36,13 +36,25 @@ public class SaveTests
         GameScene scene = Restart(dir);
         // Set by the first run's Continue, so the file is the one that run saved as it closed.
         Assert.True(SaveAndLoad.gStateDataHard4.wasGameStateSaveLoaded);
-        foreach (int n in new[] { 3, 5, 6, 7 })
+        foreach (int n in new[] { 3, 6, 7 })
         {
             Assert.False(GameStateSaver.DoesGameModeHaveContinueGameData(n));
         }
         Assert.True(scene.Tap("Card4.continue"));
         Assert.Equal("40", scene.gameController.scoreText.text);
         Assert.Equal("4 Color Mode", scene.languageController.guiBlockMode.text);
+        Assert.Equal(9, GStateData.current.gameBoardState[2, 3, 1]);
+    }
+
+    [Fact]
+    public void TheSelectedCardsSavedGameIsRunningAfterARestart()
+    {
+        string dir = Seed(5);
+        Assert.Contains("HUD.score: 50", TestScene.RunExample(dir, "tap Card5.continue\nwait 1\n"));
+        GameScene scene = Restart(dir);
+        Assert.True(SaveAndLoad.gStateDataHard5.wasGameStateSaveLoaded);
+        Assert.True(scene.Tap("Card5.continue"));
+        Assert.Equal("50", scene.gameController.scoreText.text);
         Assert.Equal(9, GStateData.current.gameBoardState[2, 3, 1]);
     }
 

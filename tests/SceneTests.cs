@@ -223,7 +223,7 @@ public class SceneTests
         Assert.Contains("ConfirmationWindow.bodyText: Starting a new game will erase", scene.Screen());
         Assert.True(scene.Tap("ConfirmationWindow.cancel"));
         Assert.False(scene.confirmationWindow.gameObject.activeSelf);
-        Assert.DoesNotContain("HUD.score:", scene.Screen());
+        Assert.True(scene.gameModeManager.gameObject.activeSelf);
         Assert.True(scene.Tap("Card5.new"));
         Assert.True(scene.Tap("ConfirmationWindow.ok"));
         Host.Run(1f);
