@@ -65,7 +65,7 @@ public class GameController : MonoBehaviour
         loadingPanelController.SetNewPercentLoaded(1f, "loadingComplete");
         loadingPanelController.FadeOut();
 
-        // The mode panel opens with this game's card selected, as the game already running.
+        // The mode panel opens with this game's card selected, as the game that is already running.
         ContinueGame(numBlockType);
 
         if (ZPlayerPrefs.GetInt("TourSeen") == 0)
