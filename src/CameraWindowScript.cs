@@ -20,7 +20,7 @@ public class CameraWindowScript : MonoBehaviour
 		Rect rect = new Rect();
 		rect.width = Screen.width;
 		rect.height = Screen.width / mainCamera.aspect;
-		mainCamera.rect = rect;
+		mainCamera.pixelRect = rect;
 	}
 
 	/// Transform of the camera to shake. Grabs the gameObject's transform

@@ -171,7 +171,7 @@ public class GameStateSaver
         // string is the same for every size.
         ZPlayerPrefs.SetInt("HighHard3Max", 0);
         ZPlayerPrefs.SetInt("HighHard3Gen", 0);
-        ZPlayerPrefs.SetInt("HighHard3Status", 42);
+        ZPlayerPrefs.SetInt("HighHard3Status", 0);
         ZPlayerPrefs.SetString("HighHard3Board", "0000000000200000000000000000000000000000000000000000000001000100");
         ZPlayerPrefs.SetInt("HighHard4", 0);
         ZPlayerPrefs.SetInt("HighHard4Max", 0);

@@ -40,8 +40,8 @@ public class HeyZapAdService : AdService
     /// </summary>
     private static STATE _state = STATE.AD_INACTIVE;
     /// <summary>
-    /// SDK display callbacks: "show" and "hide" drive IsShowingAd; "fetch_failed" ends both the
-    /// show wait and the showing wait.
+    /// SDK display callbacks: "show" and "hide" drive IsShowingAd; "failed" and "fetch_failed" end
+    /// both the show wait and the showing wait.
     /// </summary>
     private HZVideoAd.AdDisplayListener _listener = (adState, adTag) =>
     {
@@ -60,6 +60,7 @@ public class HeyZapAdService : AdService
         }
         if (adState.Equals("failed"))
         {
+            _state = STATE.AD_FAILED;
         }
         if (adState.Equals("available"))
         {

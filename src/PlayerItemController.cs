@@ -36,6 +36,7 @@ public class PlayerItemController : MonoBehaviour {
 	public string numGameType;
 
 	bool isInitialized = false;
+	int highBlockFontSize;
 	
 	// Use this for initialization
 	void Awake () {
@@ -48,6 +49,7 @@ public class PlayerItemController : MonoBehaviour {
 		// block number, the second its level.
 		highBlockText = highBlock.GetComponentsInChildren<Text>()[0]; 
 		highBlockGenText = highBlock.GetComponentsInChildren<Text>()[1]; 
+		highBlockFontSize = highBlockText.fontSize;
 		
 		Initalize();
 	}
@@ -88,6 +90,10 @@ public class PlayerItemController : MonoBehaviour {
 		viewButtonText.text = string.Empty;
 		
 		rankText.text = string.Empty;
+		nameText.text = string.Empty;
+		scoreText.text = string.Empty;
+		highBlockText.text = string.Empty;
+		highBlockGenText.text = string.Empty;
 		
 		loadingImage.gameObject.SetActive(true);
 		
@@ -142,7 +148,7 @@ public class PlayerItemController : MonoBehaviour {
 		// E.g. 243 gets 16 and 2187 gets 12.
 		if (card.highBlockNum < 10)
 		{
-			
+			highBlockText.fontSize = highBlockFontSize;
 		}
 		else if (card.highBlockNum < 100)
 		{

@@ -105,6 +105,9 @@ public class AdTests
         Assert.False(ad.gameObject.activeSelf);
         Assert.Equal(1001, fail);
         Assert.Equal(0, successes);
+        HeyZapAdService service = new HeyZapAdService();
+        service.ShowAd();
+        Assert.False(service.IsInShowCalledState);
     }
 
     [Fact]

@@ -105,6 +105,9 @@ public class LeaderboardTests
         Assert.False(scene.metaBoard.gameObject.activeSelf);
         Assert.True(scene.Tap("Highscores.record5.view"));
         Assert.Equal(new[] { "me", "14", "5" }, new[] { scene.metaBoard.playerName.text, scene.metaBoard.rank.text, scene.metaBoard.modeNum.text });
+        own[0].GetPlayerScoreAndMeta(4);
+        Host.Run(1f);
+        Assert.Equal(new[] { "No board data", "", "", "" }, new[] { own[0].viewButtonText.text, own[0].nameText.text, own[0].scoreText.text, own[0].highBlockText.text });
     }
 
     [Fact]

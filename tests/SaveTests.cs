@@ -79,7 +79,7 @@ public class SaveTests
         Assert.Equal(0, AchievementData.current.genTwoSave[0, 0]);
         Assert.Equal(0, ZPlayerPrefs.GetInt("HighHard6"));
         Assert.Equal(0, ZPlayerPrefs.GetInt("HighHard7Gen"));
-        Assert.Equal(42, ZPlayerPrefs.GetInt("HighHard3Status"));
+        Assert.Equal(0, ZPlayerPrefs.GetInt("HighHard3Status"));
         Assert.Equal("0000000000200000000000000000000000000000000000000000000001000100", PlayerPrefs.GetString("HighHard5Board"));
     }
 

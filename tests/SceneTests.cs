@@ -101,8 +101,8 @@ public class SceneTests
         GameScene scene = GameScene.Build();
         scene.mainCamera.aspect = 1.5f;
         scene.Start();
-        Assert.Equal(1080f, scene.mainCamera.rect.width);
-        Assert.Equal(720f, scene.mainCamera.rect.height);
+        Assert.Equal(1f, scene.mainCamera.rect.width);
+        Assert.Equal(0.375f, scene.mainCamera.rect.height);
         Transform cam = scene.mainCamera.transform;
         Vector3 rest = cam.localPosition;
         scene.cameraWindow.ShakeCamera(0.5f);

@@ -19,6 +19,12 @@ namespace UnityEngine
         public Rect rect = new Rect(0, 0, 1, 1);
         private float? _aspect;
 
+        /// <summary>Sets rect from screen pixels.</summary>
+        public Rect pixelRect
+        {
+            set { rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
+        }
+
         public float aspect
         {
             get { return _aspect ?? (float)Screen.width / Screen.height; }
