@@ -9,8 +9,7 @@ using System.Collections;
 public class LanravanButton : MonoBehaviour, IPointerDownHandler
 {
     /// <summary>
-    /// Counts down and is never reset, so only the first press animates; later presses skip to
-    /// ButtonAction right away.
+    /// Counts down during a press and is set back after it, so every press animates.
     /// </summary>
     private float timeToPress = .07f;
     private WaitForSeconds frameTime;
@@ -39,6 +38,7 @@ public class LanravanButton : MonoBehaviour, IPointerDownHandler
             yield return frameTime;
             timeToPress -= Time.fixedDeltaTime;
         }
+        timeToPress = .07f;
         ButtonAction();
         yield return null;
     }

@@ -58,13 +58,14 @@ public class MetaBoardCreator : MonoBehaviour
     /// </summary>
     public void ShowBoard(PlayerCard card, string timeSetting, string modeNumber, string gameModeType)
     {
+        if (card == null) { return; }
         // Emergency fix to text renderers
         if (card == null || ReferenceEquals(playerName, null) || playerName.Equals(null))
         {
             Debug.Log("What da what");
             // Reached when the field is unassigned (ReferenceEquals) or destroyed (Unity's Equals
             // reports a destroyed object as null). The first child Text becomes the name field.
-            Text[] textCompArray = this.GetComponentsInChildren<Text>();
+            Text[] textCompArray = this.GetComponentsInChildren<Text>(true);
             playerName = textCompArray[0];
         }
         // Must come before the cell lookups, because GetComponentsInChildren skips components on

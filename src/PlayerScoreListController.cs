@@ -71,6 +71,7 @@ public class PlayerScoreListController : MonoBehaviour {
 				highPanel02.SetActive(false);
 				
 				highButton.GetComponent<Image>().color = panelColorOn;
+				friendButton.GetComponent<Image>().color = panelColorOff;
 				globalButton.GetComponent<Image>().color = panelColorOff;
 				warningText.gameObject.SetActive(false);
 			break;
@@ -83,6 +84,7 @@ public class PlayerScoreListController : MonoBehaviour {
 				highPanel02.SetActive(true);
 				
 				highButton.GetComponent<Image>().color = panelColorOff;
+				friendButton.GetComponent<Image>().color = panelColorOn;
 				globalButton.GetComponent<Image>().color = panelColorOff;
 				warningText.gameObject.SetActive(false);
 
@@ -109,6 +111,7 @@ public class PlayerScoreListController : MonoBehaviour {
 				highPanel02.SetActive(true);
 
 				highButton.GetComponent<Image>().color = panelColorOff;
+				friendButton.GetComponent<Image>().color = panelColorOff;
 				globalButton.GetComponent<Image>().color = panelColorOn;
 				warningText.gameObject.SetActive(false);
 				

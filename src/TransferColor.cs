@@ -14,4 +14,8 @@ public class TransferColor : MonoBehaviour {
         material.SetColor("_Color1", image.color);
         image.material = material;
     }
+
+    void OnDestroy() {
+        Destroy(material);
+    }
 }

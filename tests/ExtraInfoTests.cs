@@ -96,13 +96,14 @@ public class ExtraInfoTests
     }
 
     [Fact]
-    public void OnlyTheFirstSharePressAnimatesAndEachPostReadsTheScoreAnew()
+    public void EachSharePostReadsTheScoreAnew()
     {
         GameScene scene = OpenGearMenu();
         scene.Tap("GearMenu.share");
         Host.Run(0.1f);
         ZPlayerPrefs.SetInt("HighHard5", 2000);
         scene.Tap("GearMenu.share");
+        Host.Run(0.1f);
         Assert.Equal(2, FB.Shared.Count);
         Assert.Equal("My new high score: 0", FB.Shared[0].message);
         Assert.Equal("My new high score: 2000", FB.Shared[1].message);

@@ -173,6 +173,8 @@ public class SceneTests
         Host.Run(0.1f);
         Assert.Equal("https://www.facebook.com/examplegamepage/", GUIUtility.systemCopyBuffer);
         Host.Tap(button);
+        Assert.Single(GUIUtility.Copied);
+        Host.Run(0.1f);
         Assert.Equal(2, GUIUtility.Copied.Count);
     }
 

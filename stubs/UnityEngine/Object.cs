@@ -204,7 +204,11 @@ namespace UnityEngine
             // Marked first, so that leaving an inactive parent does not wake the object up again.
             destroyed = true;
             transform.SetParent(null);
-            foreach (Component c in components) c.destroyed = true;
+            foreach (Component c in components)
+            {
+                if (c is MonoBehaviour mb && mb.awoken) mb.Send("OnDestroy");
+                c.destroyed = true;
+            }
             all.Remove(this);
         }
 
