@@ -60,7 +60,7 @@ public class MetaBoardCreator : MonoBehaviour
     {
         if (card == null) { return; }
         // Emergency fix to text renderers
-        if (card == null || ReferenceEquals(playerName, null) || playerName.Equals(null))
+        if (ReferenceEquals(playerName, null) || playerName.Equals(null))
         {
             Debug.Log("What da what");
             // Reached when the field is unassigned (ReferenceEquals) or destroyed (Unity's Equals
