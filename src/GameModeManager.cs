@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 /// <summary>
 /// Mode menu panel. Card order in _gameModeCards must match the card index convention: 0 training,
@@ -164,21 +163,21 @@ public class GameModeManager : MonoBehaviour
                 else
                 {
                     // select
-                    string str;
+                    string modeName;
                     if (gameModeIndex == 0)
                     {
-                        str = _languageController.GetText("warningLoseProgressTraining");
+                        modeName = _languageController.GetText("warningLoseProgressTraining");
                     }
                     else
                     {
-                         str = (gameModeIndex + 2).ToString() + _languageController.GetText("warningLoseProgressBlock");
+                         modeName = (gameModeIndex + 2).ToString() + _languageController.GetText("warningLoseProgressBlock");
                     }
 
                     // A confirmation is needed only when starting fresh would overwrite a saved
                     // game of that mode.
                     if (GameStateSaver.DoesGameModeHaveContinueGameData(gameModeIndex + 2))
                     {
-                        _genericConfirmationWindow.Initialize(_languageController.GetText("warningLoseProgressTitle"), _languageController.GetDoubleText("warningLoseProgressBodyPart1", "warningLoseProgressPart2", str), _languageController.GetText("buttonOK"), _languageController.GetText("buttonCancel"), new Action(() =>
+                        _genericConfirmationWindow.Initialize(_languageController.GetText("warningLoseProgressTitle"), _languageController.GetDoubleText("warningLoseProgressBodyPart1", "warningLoseProgressPart2", modeName), _languageController.GetText("buttonOK"), _languageController.GetText("buttonCancel"), () =>
                         {
                             if (GStateData.current != null)
                             {
@@ -194,7 +193,7 @@ public class GameModeManager : MonoBehaviour
                                 gameController.NewGame(gameModeIndex + 2, false);
                             }
                             ExitPanel(false);
-                        }), null);
+                        }, null);
                     }
                     else
                     {
@@ -223,22 +222,22 @@ public class GameModeManager : MonoBehaviour
                 }
                 else
                 {
-                    string str;
+                    string modeName;
                     if (gameModeIndex == 0)
                     {
-                        str = _languageController.GetText("warningLoseProgressTraining");
+                        modeName = _languageController.GetText("warningLoseProgressTraining");
                     }
                     else
                     {
-                        str = (gameModeIndex + 2).ToString() + _languageController.GetText("warningLoseProgressBlock");
+                        modeName = (gameModeIndex + 2).ToString() + _languageController.GetText("warningLoseProgressBlock");
                     }
                     // Starting over the selected mode resets it in place instead of saving it,
                     // after confirmation.
-                    _genericConfirmationWindow.Initialize(_languageController.GetText("warningLoseProgressTitle"), _languageController.GetDoubleText("warningLoseProgressBodyPart1", "warningLoseProgressPart2", str), _languageController.GetText("buttonContinueGame"), _languageController.GetText("buttonCancel"), new Action(() =>
+                    _genericConfirmationWindow.Initialize(_languageController.GetText("warningLoseProgressTitle"), _languageController.GetDoubleText("warningLoseProgressBodyPart1", "warningLoseProgressPart2", modeName), _languageController.GetText("buttonContinueGame"), _languageController.GetText("buttonCancel"), () =>
                     {
                         gameController.ResetGameNoPrompt();
                         ExitPanel(false);
-                    }), null);
+                    }, null);
                 }
                 break;                
         }

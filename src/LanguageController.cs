@@ -317,7 +317,7 @@ public class LanguageController : MonoBehaviour
         guiHiScore.font = currentLanguageFont;
         // The block count from GameController is put in front of the translated suffix, so the XML
         // text for "guiBlockMode" should start with its own spacing.
-        guiBlockMode.text = gameController.GetComponent<GameController>().numBlockType + GetText("guiBlockMode"); ;
+        guiBlockMode.text = gameController.GetComponent<GameController>().numBlockType + GetText("guiBlockMode");
         guiBlockMode.font = currentLanguageFont;
 
         // Game Mode Menu
