@@ -8,10 +8,11 @@ using System.Collections;
 /// </summary>
 public class LanravanButton : MonoBehaviour, IPointerDownHandler
 {
+    private const float PressDuration = .07f;
     /// <summary>
     /// Counts down during a press and is set back after it, so every press animates.
     /// </summary>
-    private float timeToPress = .07f;
+    private float timeToPress = PressDuration;
     private WaitForSeconds frameTime;
     private Color originalColor;
 
@@ -38,7 +39,7 @@ public class LanravanButton : MonoBehaviour, IPointerDownHandler
             yield return frameTime;
             timeToPress -= Time.fixedDeltaTime;
         }
-        timeToPress = .07f;
+        timeToPress = PressDuration;
         ButtonAction();
         yield return null;
     }
